@@ -13,7 +13,6 @@ namespace UpgradeUtility.Domain
         private readonly byte dataCommand;
         private readonly byte endCommand;
         private readonly byte bootloaderCommand;
-        private CommunicationResult resultDelegates;
 
         protected SerialCommunication(IProtocol protocol, byte startCommand, byte dataCommand, byte endCommand, byte bootloaderCommand)
         {
@@ -22,13 +21,6 @@ namespace UpgradeUtility.Domain
             this.dataCommand = dataCommand;
             this.endCommand = endCommand;
             this.bootloaderCommand = bootloaderCommand;
-            protocol.AddResultDelegate(success =>
-            {
-                if (resultDelegates != null)
-                {
-                    resultDelegates(success);
-                }
-            });
         }
 
         /// <summary>
@@ -38,7 +30,7 @@ namespace UpgradeUtility.Domain
 
         public void AddResultDelegate(CommunicationResult resultDelegate)
         {
-            resultDelegates += resultDelegate;
+            protocol.AddResultDelegate(success => resultDelegate(success));
         }
 
         public string[] GetCommunicationDevices()
