@@ -234,9 +234,12 @@ namespace UpgradeUtility
                 // never truncates; unit 1 is sent as byte 1.
                 communication.StartUpgrade((byte)remoteNumberNumeric.Value, whichDeviceSelected);
             }
-            catch (IOException)
+            // Under Mono a write that fails throws TimeoutException rather than IOException.
+            catch (Exception ex) when (ex is IOException || ex is TimeoutException)
             {
                 MessageBox.Show("Unable to send upgrade start. COM port is busy.", "COM Port", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                inProgress = false;
+                firmware.Close();
                 ChangeUiState(previousUiState);
             }
         }
@@ -283,6 +286,7 @@ namespace UpgradeUtility
                     // inProgress is already false here, so the result answering this end message
                     // takes the first branch and restores the UI.
                     communication.UpgradeEnd(firmware.GetCrc(), whichDeviceSelected);
+                    firmware.Close();
                     MessageBox.Show("Firmware Upgrade Complete.", "Firmware Upgrade", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
                 catch (Exception)
@@ -291,6 +295,7 @@ namespace UpgradeUtility
 
                     this.Invoke((MethodInvoker) delegate
                     {
+                        firmware.Close();
                         ChangeUiState(previousUiState);
                         inProgress = false;
                     });
