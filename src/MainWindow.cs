@@ -234,8 +234,7 @@ namespace UpgradeUtility
                 // never truncates; unit 1 is sent as byte 1.
                 communication.StartUpgrade((byte)remoteNumberNumeric.Value, whichDeviceSelected);
             }
-            // Under Mono a write that fails throws TimeoutException rather than IOException.
-            catch (Exception ex) when (ex is IOException || ex is TimeoutException)
+            catch (IOException)
             {
                 MessageBox.Show("Unable to send upgrade start. COM port is busy.", "COM Port", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 inProgress = false;

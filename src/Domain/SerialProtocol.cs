@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.IO.Ports;
 using System.Threading;
 
@@ -84,7 +85,16 @@ namespace UpgradeUtility.Domain
             }
 
             frame[frame.Length - 1] = checksum;
-            port.Write(frame, 0, frame.Length);
+            try
+            {
+                port.Write(frame, 0, frame.Length);
+            }
+            catch (TimeoutException ex)
+            {
+                // Mono reports every failed write as a timeout; the write timeout is infinite, so
+                // this is the IOException that a busy port gives on .NET.
+                throw new IOException(ex.Message, ex);
+            }
         }
 
         private void ReadAnswers(SerialPort readPort)
